@@ -1,0 +1,338 @@
+using CalraNor.Models;
+using System;
+using System.Web;
+using System.Web.Mvc;
+
+namespace CalraNor.Controllers
+{
+    public class HomeController : Controller
+    {
+        private IHostel hostel = new HostelClass();
+
+        public HomeController(IHostel h)
+        {
+            hostel = h;
+        }
+
+        public HomeController()
+        {
+
+        }
+
+        public ActionResult Index()
+        {
+            return View();
+        }
+
+        public ActionResult SignUp()
+        {
+            return View();
+        }
+
+        public ActionResult SignIn()
+        {
+            return View();
+        }
+
+        public ActionResult Add(SignUp obj) //creates new user instace
+        {
+            hostel.addStudent(obj);
+            if (hostel.isUser(obj))
+            {
+                Session["userID"] = obj.cnic;
+                return View("Index");
+            }
+            else
+            {
+                return View("InValidSignIn");
+            }
+        }
+        public ActionResult isValid(SignUp obj)
+        {
+            if (hostel.isUser(obj))
+            {              
+                Session["userID"] = obj.cnic;
+                Session["userName"] = obj.name;
+                ViewBag.cnic = Session["userID"];
+                string status = hostel.checkStatusHostel(obj.cnic);
+                Session["isAppExistH"] = status;
+                isAppExistH();
+                isAppExistC();
+                Session["HAppAccepted"] = status;
+                return RedirectToAction("Index");
+            }
+            else
+            {
+                return View("InValidSignIn");
+            }
+        }
+        public ActionResult ValidSignIn(SignUp obj)
+        {
+            ViewBag.cnic = Session["userID"];
+            isAppExistH();
+            string status = hostel.checkStatusHostel(obj.cnic);
+            Session["HAppAccepted"] = status;
+            return View();
+        }
+        public ActionResult InValidSignIn()
+        {
+            return View("SignIn");
+        }
+        public ActionResult HostelApplication()
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                ViewBag.cnic = Session["userID"];
+                isAppExistH();
+                return View();
+            }
+        }
+        public ActionResult HostelApplicationSave(HostelApplication h)
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                for (int i = 0; i < Request.Files.Count; i++)
+                {
+                    var file = Request.Files[i];
+                    var fileName = System.IO.Path.GetFileName(file.FileName);
+
+                    file.SaveAs(Server.MapPath("~\\files\\" + fileName));
+                    h.image = fileName;
+                }
+                hostel.addHostelApplication(h);
+                return View("Index");
+            }
+            
+        }
+        public ActionResult CocApplication()
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                ViewBag.cnic = Session["userID"];
+                isAppExistC();
+                return View();
+            }           
+        }
+
+        public ActionResult CocApplicationSave(CocApplication coc)
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                hostel.addCocApplication(coc);
+                return View("Index");
+            }            
+        }
+
+        public ActionResult SignOut()
+        {        
+            Session["HAppAccepted"] = null;
+            Session["userID"] = null;
+            Session["isAppExistC"] = null;
+            Session["isAppExistH"] = null;
+            Session["userName"] = null;
+            return View("Index");
+        }
+
+        public ActionResult CheckStatusHostel()
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                string userId = (string)Session["userID"];
+                ViewBag.cnic = userId;
+                string statusHostel = hostel.checkStatusHostel(userId);
+                ViewBag.statusHostel = statusHostel;
+                isAppExistH();
+                if (statusHostel == null)
+                {
+                    return View();
+                }
+                else
+                {
+                    ViewBag.statusHostel = statusHostel;
+                    return View();
+                }
+            }              
+        }
+
+        public ActionResult CheckStatusCoc()
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                string userId = (string)Session["userID"];
+                string statusCoc = hostel.checkStatusCoc(userId);
+                if (statusCoc == null)
+                {
+                    return View("CocApplication");
+                }
+                else
+                {
+                    ViewBag.statusCoc = statusCoc;
+                    return View();
+                }
+            }            
+        }
+
+        public void isAppExistH()
+        {
+            string userId = (string)Session["userID"];          
+            if (hostel.isAppExistH(userId)) {
+
+                Session["isAppExistH"] = "true";
+            }
+            else {
+                Session["isAppExistH"] = "false";
+            }
+        }
+       
+        public void isAppExistC() {
+            string userId = (string)Session["userID"];
+            if (hostel.isAppExistC(userId))
+            {
+
+                Session["isAppExistC"] = "true";
+            }
+            else
+            {
+                Session["isAppExistC"] = "false";
+            }
+        }
+        public ActionResult ShowHosteliteProfile()
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                if ((string)Session["isAppExistH"] != "true")
+                {
+                    return CheckStatusHostel();
+                }
+                else {
+                    string room = (string)Session["userID"];
+                    HostelDue h = hostel.ShowHosteliteProfile(room);
+                    ViewBag.showHostelite = h;
+                }                
+                return View();    
+            }           
+        }
+        public ActionResult EditHosteliteProfile()
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else {
+                string room = (string)Session["userID"];
+                HostelDue h = hostel.EditHosteliteProfile(room);
+                ViewBag.EditHoteliteAdminProfile = h;
+                return View();
+            }
+           
+        }
+        public ActionResult SaveHostelite(HostelDue h)
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else {
+                hostel.SaveHotelite(h);
+                return RedirectToAction("ShowHosteliteProfile");
+            }
+          
+        }
+        public ActionResult About()
+        {
+            return View();
+        }
+        public ActionResult MsgOfVc()
+        {
+            return View();
+        }
+        public ActionResult hierarchy()
+        {
+            return View();
+        }
+        public ActionResult RulesAndReg() {
+            return View();
+        }
+        public ActionResult IntroOfRalmefen()
+        {
+            return View();
+        }
+        public ActionResult checkAvailability() {
+            string cnic = Request["cnic"];
+           
+            if (hostel.cheackAvailability(cnic))
+            {
+                return null;
+             
+            }
+            else
+            {               
+                return View();
+            }
+           
+        }
+        public ActionResult EditSignUp()
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                string cnic = (string)Session["userID"];
+                SignUp obj = hostel.EditSignUp(cnic);
+                ViewBag.EditSignUp = obj;
+                return View();
+            }    
+        }
+        public ActionResult SaveSignUp(SignUp h)
+        {
+            if (Session["userID"] == null)
+            {
+                return View("SignIn");
+            }
+            else
+            {
+                hostel.SaveSignUp(h);
+                return View("Index");
+            }           
+        }
+        public ActionResult showSignUpProfile()
+        {
+            string cnic = (string)Session["userID"];
+            SignUp obj = hostel.showSignUpProfile(cnic);
+            ViewBag.showSignUp = obj;
+            return View();
+        }
+
+        
+    }       
+}

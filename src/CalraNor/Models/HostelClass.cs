@@ -302,6 +302,12 @@ namespace CalraNor.Models
             et.SaveChanges();
         }
 
+        public string getName(string cnic)
+        {
+            SignUp h = et.SignUps.FirstOrDefault(x => x.cnic == cnic);
+            return h == null ? null : h.name;
+        }
+
         public SignUp showSignUpProfile(string cnic)
         {
             SignUp h = et.SignUps.FirstOrDefault(x => x.cnic == cnic);

@@ -104,7 +104,7 @@ namespace CalraNor.Controllers
                     var file = Request.Files[i];
                     var fileName = System.IO.Path.GetFileName(file.FileName);
 
-                    file.SaveAs(Server.MapPath("~\\files\\" + fileName));
+                    file.SaveAs(Server.MapPath("~/files/" + fileName));
                     h.image = fileName;
                 }
                 hostel.addHostelApplication(h);

@@ -176,6 +176,7 @@ namespace CalraNor.Controllers
                 return View(adminRALMEFEN.ReadAllHostelites());
             }          
         }
+        [ValidateInput(false)]
         public ActionResult AdminPanal(SignUp obj)
         {
             if(obj.cnic == "hostel_admin" && obj.password == "<ADMIN_PASSWORD>")

@@ -37,7 +37,11 @@ public sealed class Server : IDisposable
         var until = DateTime.Now.AddMinutes(2);
         while (!Answers())
         {
-            if (DateTime.Now > until || process.HasExited) throw new InvalidOperationException("CalraNor did not start");
+            if (DateTime.Now > until || process.HasExited)
+            {
+                Dispose();
+                throw new InvalidOperationException("CalraNor did not start");
+            }
             Thread.Sleep(500);
         }
     }

@@ -9,7 +9,6 @@ public class AdminTests(Server server)
     public void TheAdminSignsInOnlyWithTheAdminPassword()
     {
         var admin = new Browser(server);
-        Assert.Contains(AdminSignInForm, admin.Get("Admin/ShowAllUser"));
         Assert.Contains("Admin sign-in failed", admin.Post("Admin/AdminPanal", "cnic", "hostel_admin", "password", "<WRONG>"));
         foreach (var page in new[] { "ShowAllUser", "ShowAllAllotments", "ShowAllHostelApplications", "ShowAllCocApplications", "ShowAllHosteliteStudents", "EditHosteliteRecords", "DeleteUser" })
         {
@@ -40,11 +39,7 @@ public class AdminTests(Server server)
     [Fact]
     public void AcceptingAHostelApplicationMakesAHosteliteWhoseDuesTheAdminEdits()
     {
-        var student = new Browser(server);
-        var cnic = student.SignUp();
-        student.ApplyForHostel(cnic);
-        var admin = Browser.Admin(server);
-        admin.Get("Admin/AcceptHostelApplication?cnic=" + cnic);
+        var (student, admin, cnic) = AcceptedHostelite();
         Assert.Contains("<td>" + cnic + "</td>", admin.Get("Admin/ShowAllHosteliteStudents"));
         var form = Browser.Form(admin.Get("Admin/EditHosteliteRecords?cnic=" + cnic));
         Assert.Equal("Physics", form[form.IndexOf("department") + 1]);
@@ -65,14 +60,21 @@ public class AdminTests(Server server)
     [Fact]
     public void TheAdminDeletesUsersAndHostelites()
     {
+        var (student, admin, cnic) = AcceptedHostelite();
+        Assert.DoesNotContain("<td>" + cnic + "</td>", admin.Get("Admin/DeleteHostelite?cnic=" + cnic));
+        Assert.Contains("<td>" + cnic + "</td>", admin.Get("Admin/ShowAllAllotments"));
+        Assert.DoesNotContain("<td>" + cnic + "</td>", admin.Get("Admin/DeleteUser?cnic=" + cnic));
+        Assert.Contains("The CNIC or password is wrong", new Browser(server).Post("Home/isValid", "cnic", cnic, "password", "pw-" + cnic));
+    }
+
+    // A student whose hostel application the admin has accepted, the admin's session and the student's CNIC.
+    private (Browser, Browser, string) AcceptedHostelite()
+    {
         var student = new Browser(server);
         var cnic = student.SignUp();
         student.ApplyForHostel(cnic);
         var admin = Browser.Admin(server);
         admin.Get("Admin/AcceptHostelApplication?cnic=" + cnic);
-        Assert.DoesNotContain("<td>" + cnic + "</td>", admin.Get("Admin/DeleteHostelite?cnic=" + cnic));
-        Assert.Contains("<td>" + cnic + "</td>", admin.Get("Admin/ShowAllAllotments"));
-        Assert.DoesNotContain("<td>" + cnic + "</td>", admin.Get("Admin/DeleteUser?cnic=" + cnic));
-        Assert.Contains("The CNIC or password is wrong", new Browser(server).Post("Home/isValid", "cnic", cnic, "password", "pw-" + cnic));
+        return (student, admin, cnic);
     }
 }

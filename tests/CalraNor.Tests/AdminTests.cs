@@ -10,9 +10,12 @@ public class AdminTests(Server server)
     {
         var admin = new Browser(server);
         Assert.Contains("Admin sign-in failed", admin.Post("Admin/AdminPanal", "cnic", "hostel_admin", "password", "<WRONG>"));
+        var student = new Browser(server);
+        student.SignUp();
         foreach (var page in new[] { "ShowAllUser", "ShowAllAllotments", "ShowAllHostelApplications", "ShowAllCocApplications", "ShowAllHosteliteStudents", "EditHosteliteRecords", "DeleteUser" })
         {
             Assert.Contains(AdminSignInForm, admin.Get("Admin/" + page));
+            Assert.Contains(AdminSignInForm, student.Get("Admin/" + page));
         }
         Assert.Contains("Admin panel", admin.Post("Admin/AdminPanal", "cnic", "hostel_admin", "password", "<ADMIN_PASSWORD>"));
     }
@@ -43,13 +46,14 @@ public class AdminTests(Server server)
         Assert.Contains("<td>" + cnic + "</td>", admin.Get("Admin/ShowAllHosteliteStudents"));
         var form = Browser.Form(admin.Get("Admin/EditHosteliteRecords?cnic=" + cnic));
         Assert.Equal("Physics", form[form.IndexOf("department") + 1]);
-        Assert.Equal(cnic + ".png", form[form.IndexOf("image") + 1]);
+        var image = form[form.IndexOf("image") + 1];
+        Assert.Equal(cnic, System.Text.Encoding.ASCII.GetString(admin.GetBytes("files/" + image)));
         admin.Post("Admin/SaveHostelite", Browser.With(Browser.With(form, "roomNo", "B-12"), "MessDues", "4500").ToArray());
         student.Get("Home/CheckStatusHostel");
         var profile = student.Get("Home/ShowHosteliteProfile");
         Assert.Contains("<dd>B-12</dd>", profile);
         Assert.Contains("<dd>4500</dd>", profile);
-        Assert.Contains("src=\"/files/" + cnic + ".png\"", profile);
+        Assert.Contains("src=\"/files/" + image + "\"", profile);
         form = Browser.Form(student.Get("Home/EditHosteliteProfile"));
         student.Post("Home/SaveHostelite", Browser.With(form, "contact", "0311").ToArray());
         profile = student.Get("Home/ShowHosteliteProfile");

@@ -107,14 +107,14 @@ public sealed class Browser(Server server)
         return cnic;
     }
 
-    public string ApplyForHostel(string cnic)
+    public string ApplyForHostel(string cnic, string photo = "photo.png")
     {
         var form = new MultipartFormDataContent();
         foreach (var (name, value) in new[] { ("name", "Student " + cnic), ("department", "Physics"), ("degree", "BS"), ("contact", "0300"), ("city", "Quetta"), ("year", "2"), ("cnic", cnic) })
         {
             form.Add(new StringContent(value), name);
         }
-        form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "photo", cnic + ".png");
+        form.Add(new ByteArrayContent(System.Text.Encoding.ASCII.GetBytes(cnic)), "photo", photo);
         return Send("Home/HostelApplicationSave", form);
     }
 

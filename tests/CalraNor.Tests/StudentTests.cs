@@ -33,6 +33,7 @@ public class StudentTests(Server server)
         var cnic = browser.SignUp();
         Assert.Contains("already taken", browser.Get("Home/checkAvailability?cnic=" + cnic));
         Assert.Equal("", browser.Get("Home/checkAvailability?cnic=free-" + cnic));
+        Assert.Contains("already taken", new Browser(server).Post("Home/Add", "name", "Other", "cnic", cnic, "password", "other"));
     }
 
     [Fact]
@@ -78,10 +79,14 @@ public class StudentTests(Server server)
         var browser = new Browser(server);
         var cnic = browser.SignUp();
         Assert.Contains("No hostel application", browser.Get("Home/CheckStatusHostel"));
+        Assert.Contains("action=\"/Home/HostelApplicationSave\"", browser.ApplyForHostel(cnic, "photo.pdf"));
+        Assert.Contains("No hostel application", browser.Get("Home/CheckStatusHostel"));
         browser.ApplyForHostel(cnic);
+        var other = new Browser(server);
+        other.ApplyForHostel(other.SignUp());
         Assert.Contains("Status: <b>In Process</b>", browser.Get("Home/CheckStatusHostel"));
-        Assert.Equal(new byte[] { 1, 2, 3 }, browser.GetBytes("files/" + cnic + ".png"));
-        Assert.True(File.Exists(Path.Combine(server.App, "files", cnic + ".png")));
+        var photo = Directory.GetFiles(Path.Combine(server.App, "files")).Single(f => File.ReadAllText(f) == cnic);
+        Assert.Equal(cnic, System.Text.Encoding.ASCII.GetString(browser.GetBytes("files/" + Path.GetFileName(photo))));
         Assert.Contains("already applied", browser.Get("Home/HostelApplication"));
         Assert.Contains("No hostelite record", browser.Get("Home/ShowHosteliteProfile"));
     }

@@ -2,6 +2,7 @@ using CalraNor.Models;
 using System;
 using System.Linq;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Mvc;
 
 namespace CalraNor.Controllers
@@ -29,7 +30,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult ShowAllAllotments()
         {
-            if(Session["userID"] == null)
+            if(Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -41,7 +42,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult ShowAllUser() // fetches all students record fromn the databse
         {
-            if(Session["userID"] == null)
+            if(Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -53,7 +54,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult ShowAllHostelApplications() // fetches all the applications for hostel allotment from the database
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -65,7 +66,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult ShowAllCocApplications() // fetches all the applications for coc certificate from the datbase
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -77,7 +78,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult DeleteHostelApplication(string cnic) // deltes the application from the database if the admin does not accepts that request
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -90,7 +91,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult AcceptHostelApplication(string cnic) // confirms hostel allotment if admin accepts application for hostel allotment
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -103,7 +104,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult RejectHostelApplication(string cnic) // rejects the application for hostel allotment
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -115,7 +116,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult DeleteCocApplication(string cnic)
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -128,7 +129,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult AcceptCocApplication(string cnic)
         {
-             if (Session["userID"] == null)
+             if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -141,7 +142,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult RejectCocApplication(string cnic)
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -154,7 +155,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult DeleteUser(string cnic)
         {
-            if(Session["userID"] == null)
+            if(Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -167,7 +168,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult ShowAllHosteliteStudents()
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -179,9 +180,10 @@ namespace CalraNor.Controllers
         [ValidateInput(false)]
         public ActionResult AdminPanal(SignUp obj)
         {
-            if(obj.cnic == "hostel_admin" && obj.password == "<ADMIN_PASSWORD>")
+            if(obj.cnic == WebConfigurationManager.AppSettings["adminCnic"] && obj.password == WebConfigurationManager.AppSettings["adminPassword"])
             {
                 Session["userID"] = obj.cnic;
+                Session["adminID"] = obj.cnic;
                 return View("AdminPanal");
             }
             else
@@ -191,7 +193,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult DeleteHostelite(string cnic)
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -203,7 +205,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult EditHosteliteRecords(string cnic)
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }
@@ -215,7 +217,7 @@ namespace CalraNor.Controllers
         }
         public ActionResult SaveHostelite(HostelDue h)
         {
-            if (Session["userID"] == null)
+            if (Session["adminID"] == null)
             {
                 return View("Index");
             }

@@ -36,6 +36,10 @@ namespace CalraNor.Controllers
 
         public ActionResult Add(SignUp obj) //creates new user instace
         {
+            if (!hostel.cheackAvailability(obj.cnic))
+            {
+                return View("SignUp");
+            }
             hostel.addStudent(obj);
             if (hostel.isUser(obj))
             {
@@ -99,10 +103,16 @@ namespace CalraNor.Controllers
             }
             else
             {
+                h.cnic = (string)Session["userID"];
                 for (int i = 0; i < Request.Files.Count; i++)
                 {
                     var file = Request.Files[i];
-                    var fileName = System.IO.Path.GetFileName(file.FileName);
+                    var extension = System.IO.Path.GetExtension(file.FileName).ToLowerInvariant();
+                    if (Array.IndexOf(new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".webp" }, extension) < 0)
+                    {
+                        return View("HostelApplication");
+                    }
+                    var fileName = Guid.NewGuid() + extension;
 
                     file.SaveAs(Server.MapPath("~/files/" + fileName));
                     h.image = fileName;
@@ -134,6 +144,7 @@ namespace CalraNor.Controllers
             }
             else
             {
+                coc.cnic = (string)Session["userID"];
                 hostel.addCocApplication(coc);
                 return View("Index");
             }            
@@ -146,6 +157,7 @@ namespace CalraNor.Controllers
             Session["isAppExistC"] = null;
             Session["isAppExistH"] = null;
             Session["userName"] = null;
+            Session["adminID"] = null;
             return View("Index");
         }
 
@@ -261,7 +273,9 @@ namespace CalraNor.Controllers
                 return View("SignIn");
             }
             else {
-                hostel.SaveHotelite(h);
+                HostelDue own = hostel.EditHosteliteProfile((string)Session["userID"]);
+                UpdateModel(own, null, null, new[] { "Id", "CNIC" });
+                hostel.SaveHotelite(own);
                 return RedirectToAction("ShowHosteliteProfile");
             }
           
@@ -321,7 +335,9 @@ namespace CalraNor.Controllers
             }
             else
             {
-                hostel.SaveSignUp(h);
+                SignUp own = hostel.EditSignUp((string)Session["userID"]);
+                UpdateModel(own, null, null, new[] { "Id", "cnic" });
+                hostel.SaveSignUp(own);
                 return View("Index");
             }           
         }

@@ -266,7 +266,7 @@ namespace CalraNor.Controllers
             }
            
         }
-        public ActionResult SaveHostelite(HostelDue h)
+        public ActionResult SaveHostelite()
         {
             if (Session["userID"] == null)
             {
@@ -327,7 +327,7 @@ namespace CalraNor.Controllers
                 return View();
             }    
         }
-        public ActionResult SaveSignUp(SignUp h)
+        public ActionResult SaveSignUp()
         {
             if (Session["userID"] == null)
             {

@@ -245,8 +245,8 @@ namespace CalraNor.Controllers
                     return CheckStatusHostel();
                 }
                 else {
-                    string room = (string)Session["userID"];
-                    HostelDue h = hostel.ShowHosteliteProfile(room);
+                    string cnic = (string)Session["userID"];
+                    HostelDue h = hostel.ShowHosteliteProfile(cnic);
                     ViewBag.showHostelite = h;
                 }                
                 return View();    
@@ -259,8 +259,8 @@ namespace CalraNor.Controllers
                 return View("SignIn");
             }
             else {
-                string room = (string)Session["userID"];
-                HostelDue h = hostel.EditHosteliteProfile(room);
+                string cnic = (string)Session["userID"];
+                HostelDue h = hostel.EditHosteliteProfile(cnic);
                 ViewBag.EditHoteliteAdminProfile = h;
                 return View();
             }

@@ -278,7 +278,7 @@ namespace CalraNor.Models
         {
             try
             {
-                var item = et.SignUps.First(x => x.cnic == cnic);
+                et.SignUps.First(x => x.cnic == cnic);
                 return false;
             }catch(Exception e)
             {

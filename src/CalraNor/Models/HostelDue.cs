@@ -1,4 +1,7 @@
-using System;using System.Collections.Generic;using System.Linq;using System.Web;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
 
 namespace CalraNor.Models
 {
